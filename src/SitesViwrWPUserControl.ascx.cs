@@ -61,6 +61,8 @@ namespace TreeSitesViwr.SitesViwrWP
                                 if (UserHasPerm(TSite.Url.ToString()))
                                 {
                                     SiteTV.Nodes.Add(Pnode);
+                                    // Counts site collection nodes actually added to the tree.
+                                    Count_No_perm++;
                                 }
 
                                 using (SPWeb web = TSite.OpenWeb())
@@ -77,10 +79,6 @@ namespace TreeSitesViwr.SitesViwrWP
                                                     using (childWeb)
                                                     {
                                                         AddNodes(childWeb, Pnode.Nodes);
-                                                        // Counts subsites actually added, so a user who can
-                                                        // see only root sites still gets the no-sites
-                                                        // notice.
-                                                        Count_No_perm++;
                                                     }
                                                 }
                                                 catch
@@ -112,7 +110,7 @@ namespace TreeSitesViwr.SitesViwrWP
 
                     }
 
-                    // Zero added subsites hides the tree panel and shows the localized "NoSites"
+                    // A tree with no node hides the tree panel and shows the localized "NoSites"
                     // resource text instead.
                     if (Count_No_perm == 0)
                     {
@@ -155,9 +153,7 @@ namespace TreeSitesViwr.SitesViwrWP
             foreach (SPWeb childWeb in web.Webs)
             {
 
-                // Deeper levels check Open rather than ViewPages, so the rule differs from the
-                // first subsite level.
-                if (childWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName, SPBasePermissions.Open))
+                if (childWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName, SPBasePermissions.ViewPages))
                 {
                     try
                     {
