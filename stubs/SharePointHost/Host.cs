@@ -32,9 +32,9 @@ namespace SharePointHost
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
-                context.Response.ContentType = "text/html; charset=utf-8";
+                string page = context.Request.Url.AbsolutePath.Substring(1);
                 using (var writer = new StreamWriter(context.Response.OutputStream))
-                    HttpRuntime.ProcessRequest(new SimpleWorkerRequest("default.aspx", context.Request.Url.Query.TrimStart('?'), writer));
+                    HttpRuntime.ProcessRequest(new SimpleWorkerRequest(page == "" ? "default.aspx" : page, context.Request.Url.Query.TrimStart('?'), writer));
             }
         }
     }
