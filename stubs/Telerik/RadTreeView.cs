@@ -10,10 +10,9 @@ namespace Telerik.Web.UI
 
     public class RadTreeNode
     {
-        public RadTreeNode(string text, string value) { Text = text; Value = value; }
+        public RadTreeNode(string text, string value) { Text = text; }
 
-        public string Text { get; set; }
-        public string Value { get; set; }
+        public string Text { get; }
         public string NavigateUrl { get; set; }
         public string Target { get; set; }
         public RadTreeNodeCollection Nodes { get; } = new RadTreeNodeCollection();
