@@ -86,6 +86,10 @@ namespace TreeSitesViwr.SitesViwrWP
                                                     throw;
                                                 }
                                             }
+                                            else
+                                            {
+                                                childWeb.Dispose();
+                                            }
 
 
                                         }
@@ -107,6 +111,7 @@ namespace TreeSitesViwr.SitesViwrWP
 
                         }
                         catch { }
+                        finally { TSite.Dispose(); }
 
                     }
 
@@ -166,6 +171,10 @@ namespace TreeSitesViwr.SitesViwrWP
                     {
                         throw;
                     }
+                }
+                else
+                {
+                    childWeb.Dispose();
                 }
 
             }
