@@ -32,7 +32,7 @@ namespace TreeSitesViwr.SitesViwrWP
         private void BuildSiteTree()
         {
             int CountSites = 0;
-            int Count_No_perm = 0;
+            int CountNodes = 0;
             SPWebApplication TSWebApp = SPContext.Current.Web.Site.WebApplication;
 
             SPSiteCollection TScoll = TSWebApp.Sites;
@@ -61,8 +61,7 @@ namespace TreeSitesViwr.SitesViwrWP
                                 if (UserHasPerm(TSite.Url.ToString()))
                                 {
                                     SiteTV.Nodes.Add(Pnode);
-                                    // Counts site collection nodes actually added to the tree.
-                                    Count_No_perm++;
+                                    CountNodes++;
                                 }
 
                                 using (SPWeb web = TSite.OpenWeb())
@@ -117,7 +116,7 @@ namespace TreeSitesViwr.SitesViwrWP
 
                     // A tree with no node hides the tree panel and shows the localized "NoSites"
                     // resource text instead.
-                    if (Count_No_perm == 0)
+                    if (CountNodes == 0)
                     {
                         WPpnl.Visible = false;
                         lblError.Visible = true;
@@ -136,9 +135,9 @@ namespace TreeSitesViwr.SitesViwrWP
         /// Opens a separate SPSite per URL and checks ViewPages for the current user's login name;
         /// the site and web are disposed before returning.
         /// </summary>
-        private bool UserHasPerm(string TSite)
+        private bool UserHasPerm(string SiteUrl)
         {
-            using (SPSite TargetSite = new SPSite(TSite))
+            using (SPSite TargetSite = new SPSite(SiteUrl))
             using (SPWeb TargetWeb = TargetSite.OpenWeb())
             {
                 bool HasPerm = TargetWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName,SPBasePermissions.ViewPages);
@@ -148,12 +147,12 @@ namespace TreeSitesViwr.SitesViwrWP
                 
         }
 
-        private void AddNodes(SPWeb web, RadTreeNodeCollection node)
+        private void AddNodes(SPWeb web, RadTreeNodeCollection nodes)
         {
             RadTreeNode LowerNode = new RadTreeNode(web.Title, web.ServerRelativeUrl);
             LowerNode.NavigateUrl = web.ServerRelativeUrl;
             LowerNode.Target = "_blank";
-            node.Add(LowerNode);
+            nodes.Add(LowerNode);
 
             foreach (SPWeb childWeb in web.Webs)
             {
