@@ -50,7 +50,7 @@ namespace TreeSitesViwr.SitesViwrWP
                             // the check.
                             if (CountSites != 0)
                             {
-                                UserHasPerm(TSite.Url.ToString());
+                                UserHasPerm(TSite.Url);
                                 RadTreeNode Pnode = new RadTreeNode(TSite.RootWeb.Title,TSite.Url);
                                 Pnode.NavigateUrl = TSite.Url;
                                 Pnode.Target = "_blank";
@@ -58,7 +58,7 @@ namespace TreeSitesViwr.SitesViwrWP
                                 // The parent node is added only when the user can view the root,
                                 // yet its subsites are still built into it, so they stay hidden
                                 // whenever the root is denied.
-                                if (UserHasPerm(TSite.Url.ToString()))
+                                if (UserHasPerm(TSite.Url))
                                 {
                                     SiteTV.Nodes.Add(Pnode);
                                     CountNodes++;
@@ -71,7 +71,7 @@ namespace TreeSitesViwr.SitesViwrWP
                                         foreach (SPWeb childWeb in web.Webs)
                                         {
                                             
-                                            if(UserHasPerm(childWeb.Url.ToString()))
+                                            if(UserHasPerm(childWeb.Url))
                                             {
                                                 try
                                                 {
@@ -140,9 +140,8 @@ namespace TreeSitesViwr.SitesViwrWP
             using (SPSite TargetSite = new SPSite(SiteUrl))
             using (SPWeb TargetWeb = TargetSite.OpenWeb())
             {
-                bool HasPerm = TargetWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName,SPBasePermissions.ViewPages);
+                return TargetWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName,SPBasePermissions.ViewPages);
 
-                return HasPerm;
             }
                 
         }
