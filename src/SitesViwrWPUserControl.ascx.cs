@@ -141,7 +141,6 @@ namespace TreeSitesViwr.SitesViwrWP
             using (SPWeb TargetWeb = TargetSite.OpenWeb())
             {
                 return TargetWeb.DoesUserHavePermissions(SPContext.Current.Web.CurrentUser.LoginName,SPBasePermissions.ViewPages);
-
             }
                 
         }
